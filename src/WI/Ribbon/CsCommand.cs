@@ -27,10 +27,11 @@ namespace IxraRel.WI.Ribbon
 
         public void Execute(object parameter)
         {
-            // Null or empty command strings are ignored. Otherwise the command is sent to the
-            // active document, which is activated, and the command is echoed.
+            // Null or empty command strings are ignored, and so is any command while no document is
+            // open. Otherwise the command is sent to the active document, which is activated, and
+            // the command is echoed.
             if (!string.IsNullOrEmpty(this.m_cmd))
-                Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.SendStringToExecute(
+                Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument?.SendStringToExecute(
                     this.m_cmd, true, false, true);
         }
     }

@@ -88,7 +88,12 @@ namespace IxraRel.WI.Ribbon
         public static void registerCtrl(IRbButtonSink obj)
         {
             if (!tbman.register(obj))
+            {
+                // Listens to module loads again: an earlier load may have found no button queued.
+                SystemObjects.DynamicLinker.ModuleLoaded -= OnModuleLoad;
+                SystemObjects.DynamicLinker.ModuleLoaded += OnModuleLoad;
                 m_buttons.Add(obj);
+            }
         }
 
 
@@ -136,7 +141,7 @@ namespace IxraRel.WI.Ribbon
 
         // this function resolves an issue that when ObjectARX is loaded after the Ribbon is initialized,
         // we need to register buttons so they can be changed.
-        void OnModuleLoad(object sender, DynamicLinkerEventArgs e)
+        static void OnModuleLoad(object sender, DynamicLinkerEventArgs e)
         {
             // After RemoveAt, --i keeps the index on the element that shifted into place. Without
             // it, the next button would be skipped.
