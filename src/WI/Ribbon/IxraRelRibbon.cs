@@ -187,29 +187,29 @@ namespace IxraRel.WI.Ribbon
             if (col.Count == 0)
                 return;  // 理论上已经有菜单了
             RibbonSeparator sep = new RibbonSeparator() { SeparatorStyle = RibbonSeparatorStyle.Line };
-            RibbonMenuItem sls = new RibbonMenuItem();
-            RibbonMenuItem o1 = new RibbonMenuItem();
-            RibbonMenuItem o2 = new RibbonMenuItem();
-            RibbonMenuItem o3 = new RibbonMenuItem();
-            sls.Items.Add(o1);
-            sls.Items.Add(o2);
-            sls.Items.Add(o3);
+            RibbonMenuItem subMenu = new RibbonMenuItem();
+            RibbonMenuItem contentsItem = new RibbonMenuItem();
+            RibbonMenuItem tipItem = new RibbonMenuItem();
+            RibbonMenuItem aboutItem = new RibbonMenuItem();
+            subMenu.Items.Add(contentsItem);
+            subMenu.Items.Add(tipItem);
+            subMenu.Items.Add(aboutItem);
             // The separator and the submenu are appended after the existing help entries.
             col.Add(sep);
-            col.Add(sls);
+            col.Add(subMenu);
 
-            sls.Text = tbman.translate("rHelp", true);
-            o1.Text = tbman.translate("&Contents...", true);
-            o2.Text = tbman.translate("&Tip of The Day...", true);
-            o3.Text = tbman.translate("&About...", true);
-            sls.ToolTip = "";
-            o1.ToolTip = "";
-            o2.ToolTip = "";
-            o3.ToolTip = "";
+            subMenu.Text = tbman.translate("rHelp", true);
+            contentsItem.Text = tbman.translate("&Contents...", true);
+            tipItem.Text = tbman.translate("&Tip of The Day...", true);
+            aboutItem.Text = tbman.translate("&About...", true);
+            subMenu.ToolTip = "";
+            contentsItem.ToolTip = "";
+            tipItem.ToolTip = "";
+            aboutItem.ToolTip = "";
             // The trailing space ends the command like pressing Enter.
-            o1.CommandHandler = new CsCommand("CS_rHelp ");
-            o2.CommandHandler = new CsCommand("CS_rTip ");
-            o3.CommandHandler = new CsCommand("CS_About ");
+            contentsItem.CommandHandler = new CsCommand("CS_rHelp ");
+            tipItem.CommandHandler = new CsCommand("CS_rTip ");
+            aboutItem.CommandHandler = new CsCommand("CS_About ");
         }
     }
 }
