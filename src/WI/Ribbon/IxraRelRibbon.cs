@@ -160,9 +160,7 @@ namespace IxraRel.WI.Ribbon
 
         static bool LoadResAssembly()
         {
-            bool ret = true;
-
-            return ret;
+            return true;
         }
 
         public void Terminate()
